@@ -1,0 +1,67 @@
+using System;
+
+namespace Ixdelor.TrustFinger
+{
+    /// <summary>
+    /// finger comparison machanism. use standard algorithm 
+    /// </summary>
+    public class TrustFingerVerify
+    {
+        /// <summary>
+        /// Native finger comparison machanism Handle.
+        /// </summary>
+        readonly IntPtr algorithmHandle = IntPtr.Zero;
+        /// <summary>
+        /// Each instance creates its own algorithm context for comparing templates without an open
+        /// device. The context is never released here.
+        /// </summary>
+        public TrustFingerVerify()
+        {
+            int returnCode = NativeMethod.ARAFPSCAN_CreateAlgorithmContext(ref this.algorithmHandle);
+            if (returnCode != (int)TrustFingerErrorCode.OK)
+            {
+                throw new TrustFingerException(returnCode);
+            }
+        }
+
+        /// <summary>
+        /// 比较两个指纹特征
+        /// </summary>
+        /// <param name="level">匹配阈值级别</param>
+        /// <param name="source">模板1</param>
+        /// <param name="target">模板2</param>
+        /// <returns></returns>
+        public VerifyResult Verify(int level, byte[] source, byte[] target)
+        {
+            if (source == null || target == null)
+            {
+                throw new ArgumentNullException("fearture could not be null");
+            }
+            VerifyResult result = new VerifyResult();
+            int similarity = 0;
+            int m = 0;
+            // The same native verify used by TrustFingerDevice, but called with the algorithm
+            // handle instead of a device handle.
+            int codeData = NativeMethod.ARAFPSCAN_Verify(this.algorithmHandle, level, source, target, out similarity, out m);
+
+            if (codeData == (int)TrustFingerErrorCode.OK)
+            {
+                result.Similarity = similarity;
+                result.IsMatch = (m == 1) ? true : false;
+            }
+            else if (codeData == (int)TrustFingerErrorCode.VerifyFail)
+            {
+                result.Similarity = similarity;
+                result.IsMatch = (m == 1) ? true : false;
+            }
+            else
+            {
+                throw new TrustFingerException((int)codeData);
+            }
+            return result;
+        }
+
+
+
+    }
+}
