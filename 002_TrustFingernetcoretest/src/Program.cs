@@ -176,7 +176,7 @@ namespace TrustFinger_netcore_test
                         try
                         {
                             Console.WriteLine("Please press your finger...");
-                            ISOData = mDevice.CaptureISOImageData(FingerPosition.UNKNOWN, ISOImageCompressionAlgorithm.UNCOMPRESSED_NO_BIT_PACKING, 3);
+                            ISOData = mDevice.CaptureISOImageData(FingerPosition.UnKnow, ISOImageCompressionAlgorithm.UnCompressed, 3);
                         }
                         catch (Exception ex)
                         {
@@ -200,7 +200,7 @@ namespace TrustFinger_netcore_test
                         try
                         {
                             Console.WriteLine("Please press your finger...");
-                            ANSIData = mDevice.CaptureANSIImageData(FingerPosition.UNKNOWN, ISOImageCompressionAlgorithm.UNCOMPRESSED_NO_BIT_PACKING, 3);
+                            ANSIData = mDevice.CaptureANSIImageData(FingerPosition.UnKnow, ISOImageCompressionAlgorithm.UnCompressed, 3);
                         }
                         catch (Exception ex)
                         {
@@ -228,7 +228,7 @@ namespace TrustFinger_netcore_test
                             // before it. The returned image is not kept, and removing this call
                             // leaves the extraction without a fresh capture.
                             mDevice.CaptureRawData(3);
-                            RawFeature = mDevice.ExtractFeature(FingerPosition.UNKNOWN);
+                            RawFeature = mDevice.ExtractFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -255,7 +255,7 @@ namespace TrustFinger_netcore_test
                             // As in command 5, this capture supplies the image that the following
                             // extraction works on.
                             mDevice.CaptureRawData(3);
-                            ISOFeature = mDevice.ExtractISOFeature(FingerPosition.UNKNOWN);
+                            ISOFeature = mDevice.ExtractISOFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -282,7 +282,7 @@ namespace TrustFinger_netcore_test
                             // As in command 5, this capture supplies the image that the following
                             // extraction works on.
                             mDevice.CaptureRawData(3);
-                            ANSIFeature = mDevice.ExtractANSIFeature(FingerPosition.UNKNOWN);
+                            ANSIFeature = mDevice.ExtractANSIFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -311,7 +311,7 @@ namespace TrustFinger_netcore_test
                             // Each of the three features needs its own capture immediately before
                             // its extraction.
                             mDevice.CaptureRawData(3);
-                            Fea1 = mDevice.ExtractFeature(FingerPosition.UNKNOWN);
+                            Fea1 = mDevice.ExtractFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -325,7 +325,7 @@ namespace TrustFinger_netcore_test
                         {
                             Console.WriteLine("Please press your finger2...");
                             mDevice.CaptureRawData(3);
-                            Fea2 = mDevice.ExtractFeature(FingerPosition.UNKNOWN);
+                            Fea2 = mDevice.ExtractFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -339,7 +339,7 @@ namespace TrustFinger_netcore_test
                         {
                             Console.WriteLine("Please press your finger3...");
                             mDevice.CaptureRawData(3);
-                            Fea3 = mDevice.ExtractFeature(FingerPosition.UNKNOWN);
+                            Fea3 = mDevice.ExtractFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -379,7 +379,7 @@ namespace TrustFinger_netcore_test
                         {
                             Console.WriteLine("Please press your finger...");
                             mDevice.CaptureRawData(3);
-                            Sample = mDevice.ExtractFeature(FingerPosition.UNKNOWN);
+                            Sample = mDevice.ExtractFeature(FingerPosition.UnKnow);
                         }
                         catch (Exception ex)
                         {
@@ -470,7 +470,7 @@ namespace TrustFinger_netcore_test
                         {
                             // LED index 1 is used for red and index 0 for green, as the menu
                             // labels state.
-                            mDevice.SetLedStatus(1, LedStatus.ON);                 
+                            mDevice.SetLedStatus(1, LedStatus.On);                 
                         }
                         catch(Exception ex)
                         {
@@ -489,7 +489,7 @@ namespace TrustFinger_netcore_test
                     case 13:
                         try
                         {
-                            mDevice.SetLedStatus(1, LedStatus.OFF);                 
+                            mDevice.SetLedStatus(1, LedStatus.Off);                 
                         }
                         catch(Exception ex)
                         {
@@ -508,7 +508,7 @@ namespace TrustFinger_netcore_test
                     case 14:
                         try
                         {
-                            mDevice.SetLedStatus(0, LedStatus.ON);                 
+                            mDevice.SetLedStatus(0, LedStatus.On);                 
                         }
                         catch(Exception ex)
                         {
@@ -527,7 +527,7 @@ namespace TrustFinger_netcore_test
                     case 15:
                         try
                         {
-                            mDevice.SetLedStatus(0, LedStatus.OFF);                 
+                            mDevice.SetLedStatus(0, LedStatus.Off);                 
                         }
                         catch(Exception ex)
                         {
