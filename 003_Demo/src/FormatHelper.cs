@@ -7,11 +7,11 @@ namespace Demo
     public class FormatHelper
     {
         /// <summary>
-        /// Returns NoneFinger when the name is not an enum member name; matching is case-sensitive.
+        /// Returns UnKnow when the name is not an enum member name; matching is case-sensitive.
         /// </summary>
         static public FingerPosition ConvertToFingerPosition(String name)
         {
-            FingerPosition position = FingerPosition.NoneFinger;
+            FingerPosition position = FingerPosition.UnKnow;
             // TryParse sets the out value to default on failure, so a failed parse gives the
             // enum's zero value, not the value assigned just above.
             Enum.TryParse(name, out position);
@@ -19,14 +19,14 @@ namespace Demo
         }
 
         /// <summary>
-        /// Maps a position to its display label; NoneFinger and any unlisted value give an empty
+        /// Maps a position to its display label; UnKnow and any unlisted value give an empty
         /// string.
         /// </summary>
         public static string FormatFingerprintPosition(FingerPosition position)
         {
             switch (position)
             {
-                case FingerPosition.NoneFinger:
+                case FingerPosition.UnKnow:
                     break;
                 case FingerPosition.LeftIndexFinger:
                     return "Left Index Finger";

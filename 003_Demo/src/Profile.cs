@@ -21,6 +21,21 @@ namespace Demo
         /// </summary>
         public int SecurityLevelCombox { get; set; } = 3;
     }
+    public class CaptureTabProfile
+    {
+        /// <summary>
+        /// Folder the captured images are saved in; LoadProfile sets it for a new profile.
+        /// </summary>
+        public string StorageDirectory { get; set; }
+    }
+    public class IdentifyTabProfile
+    {
+        public int ImageQulity { get; set; } = 50;
+        /// <summary>
+        /// Default security level choice, 3, used on the identify tab.
+        /// </summary>
+        public int SecurityLevelCombox { get; set; } = 3;
+    }
     public class Profile
     {
         /// <summary>
