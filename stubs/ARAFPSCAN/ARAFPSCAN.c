@@ -48,7 +48,7 @@ static int initialized;
 static char algorithmContext; /* its address is the handle CreateAlgorithmContext gives */
 static struct
 {
-    int open, live, lfd, led[2], hasCapture;
+    int open, live, lfd, led[2], hasFinger; /* hasFinger: the last capture has contrast enough */
     unsigned char image[PIXELS]; /* the last capture */
 } reader;
 
@@ -108,10 +108,10 @@ static int Capture(void *handle)
     int ok = fgetc(file) == 'P' && fgetc(file) == '5' && PgmNumber(file) == WIDTH && PgmNumber(file) == HEIGHT
         && PgmNumber(file) == 255 && fread(reader.image, 1, PIXELS, file) == PIXELS;
     fclose(file);
-    reader.hasCapture = ok;
+    reader.hasFinger = ok && Contrast(reader.image, PIXELS) >= MIN_CONTRAST;
     if (!ok)
         return CAPTURE_FAIL;
-    return Contrast(reader.image, PIXELS) < MIN_CONTRAST ? NO_FINGER : OK;
+    return reader.hasFinger ? OK : NO_FINGER;
 }
 
 static void WriteBitmap(unsigned char *bmp)
@@ -190,7 +190,7 @@ static int CheckFeature(void *handle)
     int code = CheckReader(handle);
     if (code != OK)
         return code;
-    return reader.hasCapture && Contrast(reader.image, PIXELS) >= MIN_CONTRAST ? OK : EXTRACT_FEATURE_FAIL;
+    return reader.hasFinger ? OK : EXTRACT_FEATURE_FAIL;
 }
 
 /* An ISO or ANSI template: a header starting FMR\0 with the whole length, then the field. */
