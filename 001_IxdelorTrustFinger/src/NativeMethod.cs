@@ -68,6 +68,9 @@ namespace Ixdelor.TrustFinger
         public static extern int ARAFPSCAN_CreateAlgorithmContext(ref IntPtr handle);
 
         [DllImport(LibraryName)]
+        public static extern int ARAFPSCAN_DestroyAlgorithmContext(ref IntPtr handle);
+
+        [DllImport(LibraryName)]
         public static extern int ARAFPSCAN_Verify(IntPtr handle, int level, byte[] source, byte[] target, out int similarity, out int isMatch);
 
         [DllImport(LibraryName)]

@@ -5,15 +5,15 @@ namespace Ixdelor.TrustFinger
     /// <summary>
     /// finger comparison machanism. use standard algorithm 
     /// </summary>
-    public class TrustFingerVerify
+    public class TrustFingerVerify : IDisposable
     {
         /// <summary>
         /// Native finger comparison machanism Handle.
         /// </summary>
-        readonly IntPtr algorithmHandle = IntPtr.Zero;
+        IntPtr algorithmHandle = IntPtr.Zero;
         /// <summary>
         /// Each instance creates its own algorithm context for comparing templates without an open
-        /// device. The context is never released here.
+        /// device. Dispose releases it.
         /// </summary>
         public TrustFingerVerify()
         {
@@ -60,8 +60,16 @@ namespace Ixdelor.TrustFinger
             }
             return result;
         }
-
-
-
+        /// <summary>
+        /// Release the native algorithm context; a second call does nothing.
+        /// </summary>
+        public void Dispose()
+        {
+            if (this.algorithmHandle != IntPtr.Zero)
+            {
+                NativeMethod.ARAFPSCAN_DestroyAlgorithmContext(ref this.algorithmHandle);
+                this.algorithmHandle = IntPtr.Zero;
+            }
+        }
     }
 }

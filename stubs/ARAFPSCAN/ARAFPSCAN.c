@@ -410,6 +410,16 @@ int ARAFPSCAN_CreateAlgorithmContext(void **handle)
     return OK;
 }
 
+int ARAFPSCAN_DestroyAlgorithmContext(void **handle)
+{
+    if (!initialized)
+        return INIT_NOT_CALLED;
+    if (*handle != &algorithmContext)
+        return ARGUMENT_ERROR;
+    *handle = NULL;
+    return OK;
+}
+
 /* Levels 1-5; the similarity a match needs rises from 40 to 80. */
 int ARAFPSCAN_Verify(void *handle, int level, const unsigned char *source, const unsigned char *target,
     int *similarity, int *isMatch)

@@ -158,6 +158,9 @@ namespace TrustFinger.Tests
             Assert.True(verifier.Verify(5, arch, arch).IsMatch);
             Assert.False(verifier.Verify(1, whorl, arch).IsMatch);
             Assert.Throws<ArgumentNullException>(() => verifier.Verify(1, whorl, null));
+            verifier.Dispose();
+            verifier.Dispose();
+            Assert.Throws<TrustFingerException>(() => verifier.Verify(5, arch, arch));
         }
 
         [Fact]
