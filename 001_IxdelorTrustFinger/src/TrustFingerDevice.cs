@@ -687,18 +687,24 @@ namespace Ixdelor.TrustFinger
                 System.Drawing.Imaging.BitmapData bitmapData = image.LockBits(new System.Drawing.Rectangle(0, 0, image.Width, image.Height),
                     System.Drawing.Imaging.ImageLockMode.ReadWrite, image.PixelFormat);
 
-                // This assumes stride equals width. For widths that are not a multiple of 4 the
-                // rows are padded, and the copy would split rows wrongly.
                 int imagepixels = image.Width * image.Height;
                 // For 8bpp this is 1, so the array length equals width x height.
                 int BytesPerPixel = System.Drawing.Image.GetPixelFormatSize(image.PixelFormat) / 8;
                 byte[] TmpPixels = new byte[imagepixels * BytesPerPixel];
                 IntPtr ptr = bitmapData.Scan0;
-                Marshal.Copy(ptr, TmpPixels, 0, TmpPixels.Length);
+                // Rows are padded to the stride, a multiple of 4 bytes, so each row is copied on its own.
+                int rowLength = image.Width * BytesPerPixel;
+                for (int row = 0; row < image.Height; row++)
+                {
+                    Marshal.Copy(ptr + row * bitmapData.Stride, TmpPixels, row * rowLength, rowLength);
+                }
                 byte_pixel = (byte[])TmpPixels.Clone();
                 // This writes the unchanged bytes back to the locked region; the returned copy is
                 // byte_pixel.
-                Marshal.Copy(TmpPixels, 0, ptr, TmpPixels.Length);
+                for (int row = 0; row < image.Height; row++)
+                {
+                    Marshal.Copy(TmpPixels, row * rowLength, ptr + row * bitmapData.Stride, rowLength);
+                }
                 image.UnlockBits(bitmapData);
             }
             else
@@ -722,14 +728,17 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                // Other formats are passed as a whole BMP file, header included, together with the
-                // bitmap's width and height.
-                using (System.IO.MemoryStream ms = new System.IO.MemoryStream())
+                // Other formats are turned into 8-bit grey levels, one byte a pixel.
+                byte[] raw = new byte[image.Width * image.Height];
+                for (int y = 0; y < image.Height; y++)
                 {
-                    image.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
-                    byte[] raw = ms.ToArray();
-                    return ImageQuality(raw, image.Width, image.Height);
+                    for (int x = 0; x < image.Width; x++)
+                    {
+                        System.Drawing.Color color = image.GetPixel(x, y);
+                        raw[y * image.Width + x] = (byte)((color.R * 299 + color.G * 587 + color.B * 114) / 1000);
+                    }
                 }
+                return ImageQuality(raw, image.Width, image.Height);
             }
         }
         /// <summary>

@@ -184,6 +184,30 @@ namespace TrustFinger.Tests
             {
                 Assert.Equal(ridged, device.ImageQuality(bitmap));
             }
+            using (var cropped = new Bitmap(255, 360, System.Drawing.Imaging.PixelFormat.Format8bppIndexed))
+            {
+                // 255 pixels a row, padded to 256 bytes in the bitmap; a quarter of the contrast.
+                byte[] rows = Enumerable.Range(0, 360).SelectMany(y => raw.Skip(y * 256).Take(255)).Select(p => (byte)(96 + p / 4)).ToArray();
+                var data = cropped.LockBits(new Rectangle(0, 0, 255, 360), System.Drawing.Imaging.ImageLockMode.WriteOnly, cropped.PixelFormat);
+                for (int y = 0; y < 360; y++)
+                {
+                    System.Runtime.InteropServices.Marshal.Copy(rows, y * 255, data.Scan0 + y * data.Stride, 255);
+                }
+                cropped.UnlockBits(data);
+                var palette = cropped.Palette;
+                for (int i = 0; i < 256; i++)
+                {
+                    palette.Entries[i] = Color.FromArgb(i, i, i);
+                }
+                cropped.Palette = palette;
+                Assert.Equal(rows, TrustFingerDevice.BitmapToByteArray(cropped));
+                Assert.InRange(device.ImageQuality(rows, 255, 360), 10, 50);
+                Assert.Equal(device.ImageQuality(rows, 255, 360), device.ImageQuality(cropped));
+                using (var colour = new Bitmap(cropped))
+                {
+                    Assert.Equal(device.ImageQuality(rows, 255, 360), device.ImageQuality(colour));
+                }
+            }
             Finger.Blank();
             Assert.Equal(0, device.ImageQuality(device.CaptureRawData().FingerprintImageData, 256, 360));
             using (var colour = new Bitmap(4, 4))
