@@ -384,12 +384,13 @@ namespace Ixdelor.TrustFinger
             {
                 throw new ArgumentException("timeout coule not less then 0");
             }
-            // The pixel area plus 50 bytes of record header. The length reported in imageLength is
-            // not used, so the returned array keeps its full allocated size.
+            // The pixel area plus 50 bytes of record header. The array is cut to the length
+            // reported in imageLength, which is shorter for a compressed record.
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 50];
             int imageLength = 0;
 
             int codeData = NativeMethod.ARAFPSCAN_CaptureISOData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
+            if (imageLength > 0) { Array.Resize(ref imageData, imageLength); }
 
 
             if (codeData == (int)TrustFingerErrorCode.OK)
@@ -459,11 +460,11 @@ namespace Ixdelor.TrustFinger
             {
                 throw new ArgumentException("timeout coule not less then 0");
             }
-            // Sized like the ISO buffer; imageLength is ignored here as well, so callers get the
-            // whole array including unused tail bytes.
+            // Sized like the ISO buffer, and cut to imageLength as well.
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 50];
             int imageLength = 0;
             int codeData = NativeMethod.ARAFPSCAN_CaptureANSIData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
+            if (imageLength > 0) { Array.Resize(ref imageData, imageLength); }
             if (codeData == (int)TrustFingerErrorCode.OK)
             {
                 return new ANSIFingerprintImage(imageData)
