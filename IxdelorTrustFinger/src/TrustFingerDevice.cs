@@ -249,10 +249,10 @@ namespace Ixdelor.TrustFinger
             // One byte per pixel: a 256 x 360 sensor needs a 92160-byte buffer. Width and height
             // come from the description read in Open.
             byte[] imageData = new byte[this.ImageHeight * this.ImageWidth];
-            int codeData = NativeMethod.ARAFPSCAN_CaptureRawData(this.devHandle, nTimeout, imageData);
+            int returnCode = NativeMethod.ARAFPSCAN_CaptureRawData(this.devHandle, nTimeout, imageData);
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new RawFingerprintImageData(imageData)
                 {
@@ -261,15 +261,15 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.FALSE
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.Timeout)
+            else if (returnCode == (int)TrustFingerErrorCode.Timeout)
             {
                 throw new TimeoutException(MessageHelper.FormatCode(TrustFingerErrorCode.Timeout));
             }
-            else if (codeData == (int)TrustFingerErrorCode.CaptureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.CaptureFail)
             {
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.CaptureFail));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new RawFingerprintImageData(imageData)
                 {
@@ -278,7 +278,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.TRUE
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new RawFingerprintImageData(imageData)
                 {
@@ -287,7 +287,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.UNKNOWN
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new RawFingerprintImageData(imageData)
                 {
@@ -298,7 +298,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
         /// <summary>
@@ -322,10 +322,10 @@ namespace Ixdelor.TrustFinger
             // header + 256 palette entries of 4 bytes. A 256 x 360 image therefore takes 93238
             // bytes.
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 1078];
-            int codeData = NativeMethod.ARAFPSCAN_CaptureBitmapData(this.devHandle, timeout, imageData);
+            int returnCode = NativeMethod.ARAFPSCAN_CaptureBitmapData(this.devHandle, timeout, imageData);
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new BmpFingerprintImageData(imageData)
                 {
@@ -334,15 +334,15 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.FALSE
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.CaptureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.CaptureFail)
             {
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.CaptureFail));
             }
-            else if (codeData == (int)TrustFingerErrorCode.Timeout)
+            else if (returnCode == (int)TrustFingerErrorCode.Timeout)
             {
                 throw new TimeoutException(MessageHelper.FormatCode(TrustFingerErrorCode.Timeout));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new BmpFingerprintImageData(imageData)
                 {
@@ -351,7 +351,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.TRUE
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new BmpFingerprintImageData(imageData)
                 {
@@ -360,7 +360,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.UNKNOWN
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new BmpFingerprintImageData(imageData)
                 {
@@ -371,7 +371,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
         public ISOFingerprintImage CaptureISOImageData(FingerPosition position, ISOImageCompressionAlgorithm compressionAlgorithm, int timeout = 5)
@@ -389,11 +389,11 @@ namespace Ixdelor.TrustFinger
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 50];
             int imageLength = 0;
 
-            int codeData = NativeMethod.ARAFPSCAN_CaptureISOData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
+            int returnCode = NativeMethod.ARAFPSCAN_CaptureISOData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
             if (imageLength > 0) { Array.Resize(ref imageData, imageLength); }
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new ISOFingerprintImage(imageData)
                 {
@@ -404,15 +404,15 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.FALSE
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.Timeout)
+            else if (returnCode == (int)TrustFingerErrorCode.Timeout)
             {
                 throw new TimeoutException(MessageHelper.FormatCode(TrustFingerErrorCode.Timeout));
             }
-            else if (codeData == (int)TrustFingerErrorCode.CaptureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.CaptureFail)
             {
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.CaptureFail));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new ISOFingerprintImage(imageData)
                 {
@@ -423,7 +423,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.TRUE
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new ISOFingerprintImage(imageData)
                 {
@@ -434,7 +434,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.UNKNOWN
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new ISOFingerprintImage(imageData)
                 {
@@ -447,7 +447,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
         public ANSIFingerprintImage CaptureANSIImageData(FingerPosition position, ISOImageCompressionAlgorithm compressionAlgorithm, int timeout = 5)
@@ -463,9 +463,9 @@ namespace Ixdelor.TrustFinger
             // Sized like the ISO buffer, and cut to imageLength as well.
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 50];
             int imageLength = 0;
-            int codeData = NativeMethod.ARAFPSCAN_CaptureANSIData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
+            int returnCode = NativeMethod.ARAFPSCAN_CaptureANSIData(this.devHandle, timeout, (int)position, (int)compressionAlgorithm, imageData, ref imageLength);
             if (imageLength > 0) { Array.Resize(ref imageData, imageLength); }
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new ANSIFingerprintImage(imageData)
                 {
@@ -476,15 +476,15 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.FALSE
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.Timeout)
+            else if (returnCode == (int)TrustFingerErrorCode.Timeout)
             {
                 throw new TimeoutException(MessageHelper.FormatCode(TrustFingerErrorCode.Timeout));
             }
-            else if (codeData == (int)TrustFingerErrorCode.CaptureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.CaptureFail)
             {
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.CaptureFail));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new ANSIFingerprintImage(imageData)
                 {
@@ -495,7 +495,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.TRUE
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new ANSIFingerprintImage(imageData)
                 {
@@ -506,7 +506,7 @@ namespace Ixdelor.TrustFinger
                     FakeFingerStatus = IsFakeFinger.UNKNOWN
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new ANSIFingerprintImage(imageData)
                 {
@@ -519,7 +519,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
         /// <summary>
@@ -535,20 +535,20 @@ namespace Ixdelor.TrustFinger
             // without being told its size.
             byte[] feature = new byte[512]; // could not be change;
 
-            int codeData = NativeMethod.ARAFPSCAN_ExtractFeature(this.devHandle, (int)position, feature);
+            int returnCode = NativeMethod.ARAFPSCAN_ExtractFeature(this.devHandle, (int)position, feature);
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new FingerprintFeature(feature);
             }
-            else if (codeData == (int)TrustFingerErrorCode.ExtractFeatureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.ExtractFeatureFail)
             {
                 throw new ExtractFeatureException(TrustFingerErrorCode.ExtractFeatureFail);
             }
             else
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
 
@@ -560,10 +560,10 @@ namespace Ixdelor.TrustFinger
             }
             byte[] feature = new byte[512]; // could not be change;
 
-            int codeData = NativeMethod.ARAFPSCAN_ExtractANSIFeature(this.devHandle, (int)position, feature);
+            int returnCode = NativeMethod.ARAFPSCAN_ExtractANSIFeature(this.devHandle, (int)position, feature);
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 int actualFeatureLength = 0;
                 // The actual template length is read back from the feature data, because the
@@ -571,13 +571,13 @@ namespace Ixdelor.TrustFinger
                 NativeMethod.ARAFPSCAN_GetANSIFeatureLength(feature, ref actualFeatureLength);
                 return new ANSIFingerprintFeature(feature, actualFeatureLength) { FingerPosition = position };
             }
-            else if (codeData == (int)TrustFingerErrorCode.ExtractFeatureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.ExtractFeatureFail)
             {
                 throw new ExtractFeatureException(TrustFingerErrorCode.ExtractFeatureFail);
             }
             else
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         public ISOFingerprintFeature ExtractISOFeature(FingerPosition position)
@@ -588,10 +588,10 @@ namespace Ixdelor.TrustFinger
             }
             byte[] feature = new byte[512]; // could not be change;
 
-            int codeData = NativeMethod.ARAFPSCAN_ExtractISOFeature(this.devHandle, (int)position, feature);
+            int returnCode = NativeMethod.ARAFPSCAN_ExtractISOFeature(this.devHandle, (int)position, feature);
 
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 int actualFeatureLength = 0;
                 // Same as the ANSI path: the length is read from the template data, not from the
@@ -599,13 +599,13 @@ namespace Ixdelor.TrustFinger
                 NativeMethod.ARAFPSCAN_GetISOFeatureLength(feature, ref actualFeatureLength);
                 return new ISOFingerprintFeature(feature, actualFeatureLength) { FingerPosition = position };
             }
-            else if (codeData == (int)TrustFingerErrorCode.ExtractFeatureFail)
+            else if (returnCode == (int)TrustFingerErrorCode.ExtractFeatureFail)
             {
                 throw new ExtractFeatureException(TrustFingerErrorCode.ExtractFeatureFail);
             }
             else
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         /// <summary>
@@ -618,14 +618,14 @@ namespace Ixdelor.TrustFinger
             // GetLedStatus and SetLedStatus have no IsOpen check. A closed device passes a zero
             // handle to the native call.
             int status = 0;
-            int codeData = NativeMethod.ARAFPSCAN_GetLedStatus(this.devHandle, index, ref status);
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            int returnCode = NativeMethod.ARAFPSCAN_GetLedStatus(this.devHandle, index, ref status);
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return (LedStatus)status;
             }
             else
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         /// <summary>
@@ -635,42 +635,41 @@ namespace Ixdelor.TrustFinger
         /// <param name="status">LED_On/LED_Off</param>
         public void SetLedStatus(int index, LedStatus status)
         {
-            int st = (int)status;
-            int codeData = NativeMethod.ARAFPSCAN_SetLedStatus(this.devHandle, index, st);
-            if (codeData != (int)TrustFingerErrorCode.OK)
+            int returnCode = NativeMethod.ARAFPSCAN_SetLedStatus(this.devHandle, index, (int)status);
+            if (returnCode != (int)TrustFingerErrorCode.OK)
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         /// <summary>
         /// combine three finger features into 1 template
         /// </summary>
-        /// <param name="fearture1"></param>
-        /// <param name="fearture2"></param>
-        /// <param name="fearture3"></param>
+        /// <param name="feature1"></param>
+        /// <param name="feature2"></param>
+        /// <param name="feature3"></param>
         /// <returns></returns>
-        public byte[] GeneralizeTemplate(byte[] fearture1, byte[] fearture2, byte[] fearture3)
+        public byte[] GeneralizeTemplate(byte[] feature1, byte[] feature2, byte[] feature3)
         {
-            if (fearture1 == null || fearture2 == null || fearture3 == null)
+            if (feature1 == null || feature2 == null || feature3 == null)
             {
                 throw new ArgumentNullException("fearture could not be null");
             }
             // The merged template is written into a fixed 512-byte buffer, the same size the
             // extract methods use.
             byte[] template = new byte[512];
-            int codeData = NativeMethod.ARAFPSCAN_GeneralizeTemplate(this.devHandle, fearture1, fearture2, fearture3, template);
+            int returnCode = NativeMethod.ARAFPSCAN_GeneralizeTemplate(this.devHandle, feature1, feature2, feature3, template);
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return template;
             }
-            else if (codeData == (int)TrustFingerErrorCode.GeneralizeTemplateFail)
+            else if (returnCode == (int)TrustFingerErrorCode.GeneralizeTemplateFail)
             {
                 throw new TrustFingerException((int)TrustFingerErrorCode.GeneralizeTemplateFail);
             }
             else
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         /// <summary>
@@ -776,24 +775,24 @@ namespace Ixdelor.TrustFinger
             }
             VerifyResult result = new VerifyResult();
             int similarity = 0;
-            int m = 0;
-            int codeData = NativeMethod.ARAFPSCAN_Verify(this.devHandle, level, source, target, out similarity, out m);
+            int isMatch = 0;
+            int returnCode = NativeMethod.ARAFPSCAN_Verify(this.devHandle, level, source, target, out similarity, out isMatch);
 
             // OK and VerifyFail both yield a result: VerifyFail means a comparison below the
-            // threshold, not an error. Only m == 1 counts as a match.
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            // threshold, not an error. Only isMatch == 1 counts as a match.
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 result.Similarity = similarity;
-                result.IsMatch = (m == 1) ? true : false;
+                result.IsMatch = isMatch == 1;
             }
-            else if (codeData == (int)TrustFingerErrorCode.VerifyFail)
+            else if (returnCode == (int)TrustFingerErrorCode.VerifyFail)
             {
                 result.Similarity = similarity;
-                result.IsMatch = (m == 1) ? true : false;
+                result.IsMatch = isMatch == 1;
             }
             else
             {
-                throw new TrustFingerException((int)codeData);
+                throw new TrustFingerException(returnCode);
             }
             return result;
         }
@@ -805,10 +804,10 @@ namespace Ixdelor.TrustFinger
         {
             // BeginLiveCapture has no IsOpen check. The live capture calls below rely on it having
             // been called, or they throw with LiveCaptureNotOpen.
-            int codeData = NativeMethod.ARAFPSCAN_BeginLiveCapture(this.devHandle);
-            if (codeData != (int)TrustFingerErrorCode.OK)
+            int returnCode = NativeMethod.ARAFPSCAN_BeginLiveCapture(this.devHandle);
+            if (returnCode != (int)TrustFingerErrorCode.OK)
             {
-                throw new TrustFingerException(codeData);
+                throw new TrustFingerException(returnCode);
             }
         }
         /// <summary>
@@ -828,9 +827,9 @@ namespace Ixdelor.TrustFinger
             }
             // 从指纹采集仪实时获取一张原始指纹图像
             byte[] imageData = new byte[this.ImageHeight * this.ImageWidth];
-            int codeData = NativeMethod.ARAFPSCAN_LiveCaptureRawData(this.devHandle, imageData);
+            int returnCode = NativeMethod.ARAFPSCAN_LiveCaptureRawData(this.devHandle, imageData);
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new LiveCaptureFingerprintRawData(imageData)
                 {
@@ -841,13 +840,13 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.LiveCaptureNotOpen)
+            else if (returnCode == (int)TrustFingerErrorCode.LiveCaptureNotOpen)
             {
                 // Unlike single captures, the live calls have no Timeout case; those codes fall to
                 // the final else.
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.LiveCaptureNotOpen));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new LiveCaptureFingerprintRawData(imageData)
                 {
@@ -858,7 +857,7 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new LiveCaptureFingerprintRawData(imageData)
                 {
@@ -869,7 +868,7 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new LiveCaptureFingerprintRawData(imageData)
                 {
@@ -881,7 +880,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
 
@@ -896,9 +895,9 @@ namespace Ixdelor.TrustFinger
             }
             // 从指纹采集仪实时获取一张BMP指纹图像
             byte[] imageData = new byte[this.ImageWidth * this.ImageHeight + 1078];
-            int codeData = NativeMethod.ARAFPSCAN_LiveCaptureBitmap(this.devHandle, imageData);
+            int returnCode = NativeMethod.ARAFPSCAN_LiveCaptureBitmap(this.devHandle, imageData);
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 return new LiveCaptureFingerprintBitmapData(imageData)
                 {
@@ -909,11 +908,11 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.LiveCaptureNotOpen)
+            else if (returnCode == (int)TrustFingerErrorCode.LiveCaptureNotOpen)
             {
                 throw new CaptureException(MessageHelper.FormatCode(TrustFingerErrorCode.LiveCaptureNotOpen));
             }
-            else if ((codeData == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.FakeFinger) && this.IsLFD)
             {
                 return new LiveCaptureFingerprintBitmapData(imageData)
                 {
@@ -924,7 +923,7 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if ((codeData == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
+            else if ((returnCode == (int)TrustFingerErrorCode.UnknownFinger) && this.IsLFD)
             {
                 return new LiveCaptureFingerprintBitmapData(imageData)
                 {
@@ -935,7 +934,7 @@ namespace Ixdelor.TrustFinger
 
                 };
             }
-            else if (codeData == (int)TrustFingerErrorCode.NoFinger)
+            else if (returnCode == (int)TrustFingerErrorCode.NoFinger)
             {
                 return new LiveCaptureFingerprintBitmapData(imageData)
                 {
@@ -947,7 +946,7 @@ namespace Ixdelor.TrustFinger
             }
             else
             {
-                throw new CaptureException(MessageHelper.FormatReturnCode(codeData));
+                throw new CaptureException(MessageHelper.FormatReturnCode(returnCode));
             }
         }
         /// <summary>

@@ -39,24 +39,24 @@ namespace Ixdelor.TrustFinger
             }
             VerifyResult result = new VerifyResult();
             int similarity = 0;
-            int m = 0;
+            int isMatch = 0;
             // The same native verify used by TrustFingerDevice, but called with the algorithm
             // handle instead of a device handle.
-            int codeData = NativeMethod.ARAFPSCAN_Verify(this.algorithmHandle, level, source, target, out similarity, out m);
+            int returnCode = NativeMethod.ARAFPSCAN_Verify(this.algorithmHandle, level, source, target, out similarity, out isMatch);
 
-            if (codeData == (int)TrustFingerErrorCode.OK)
+            if (returnCode == (int)TrustFingerErrorCode.OK)
             {
                 result.Similarity = similarity;
-                result.IsMatch = (m == 1) ? true : false;
+                result.IsMatch = isMatch == 1;
             }
-            else if (codeData == (int)TrustFingerErrorCode.VerifyFail)
+            else if (returnCode == (int)TrustFingerErrorCode.VerifyFail)
             {
                 result.Similarity = similarity;
-                result.IsMatch = (m == 1) ? true : false;
+                result.IsMatch = isMatch == 1;
             }
             else
             {
-                throw new TrustFingerException((int)codeData);
+                throw new TrustFingerException(returnCode);
             }
             return result;
         }
