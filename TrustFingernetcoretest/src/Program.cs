@@ -7,9 +7,9 @@ namespace TrustFinger_netcore_test
     class Program
     {
         /// <summary>
-        /// display main manu 
+        /// display main menu 
         /// </summary>
-        private static void Display_Manu()
+        private static void DisplayMenu()
         {
             Console.WriteLine("------------------------Command-----------------------\n");
             Console.WriteLine("0-------------------------------------------------Quit\n");
@@ -47,8 +47,7 @@ namespace TrustFinger_netcore_test
                 Console.ReadLine();
                 return;
             }
-            TrustFingerDevice mDevice = null;
-            mDevice = new TrustFingerDevice();
+            TrustFingerDevice mDevice = new TrustFingerDevice();
             try
             {
                 // Index 0 opens the first device found, and commands 11 and the LED commands act
@@ -78,14 +77,14 @@ namespace TrustFinger_netcore_test
                 // The screen is cleared at the top of every pass, so each branch ends by waiting
                 // for Enter to keep its output visible until the user has read it.
                 Console.Clear();
-                Display_Manu();
-                string tmp = Console.ReadLine();
-                Int32 Val;
+                DisplayMenu();
+                string input = Console.ReadLine();
+                Int32 command;
                 try
                 {
                     // Empty input, non-digits, or a value beyond the Int32 range all throw here,
                     // and the loop restarts at the menu.
-                    Val = Int32.Parse(tmp);
+                    command = Int32.Parse(input);
                 }
                 catch
                 {
@@ -97,7 +96,7 @@ namespace TrustFinger_netcore_test
                 }
                 // Any number outside 0 to 15, including negative ones, falls through to the
                 // default branch and the menu is shown again.
-                switch (Val)
+                switch (command)
                 {
                     //Quit the loop
                     case 0:
