@@ -32,9 +32,9 @@ namespace Demo
     /// </summary>
     public class TrustFingerDbInitializer : SqliteDropCreateDatabaseWhenModelChanges<TrustFingerDbContext>
     {
-        public TrustFingerDbInitializer(System.Data.Entity.DbModelBuilder modelBuilder) : base(modelBuilder) { }
+        public TrustFingerDbInitializer(DbModelBuilder modelBuilder) : base(modelBuilder) { }
 
-        protected override void Seed(Demo.TrustFingerDbContext context)
+        protected override void Seed(TrustFingerDbContext context)
         {
         }
     }
